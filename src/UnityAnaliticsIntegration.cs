@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UnityAnaliticsIntegration : MonoBehaviour {
+	/// <summary>
+	/// Starts the analytics SDK whenever this component's Start runs.
+	/// </summary>
+	void Start () {
+		UnityEngine.Cloud.Analytics.UnityAnalytics.StartSDK ("YOUR_UNITY_ANALYTICS_APP_ID");
+    }
+}
