@@ -19,6 +19,7 @@ public class ScreenConsole : MonoBehaviour
 	void Update ()
 	{
 		if(Input.GetKeyUp(KeyCode.C)) {
+			_rend.enabled = !_rend.enabled;
 		}
 	}
 

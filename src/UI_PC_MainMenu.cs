@@ -232,7 +232,7 @@ public class UI_PC_MainMenu : MonoBehaviour
         UI_PreloadOverlay overlay = UI_PreloadOverlay.add("loading");
         // Continue waits for the full overlay so the loading text exists before scene loading
         // starts.
-        overlay.onBlackShowed_evnt += overlayShowed;
+        overlay.onShowed_evnt += overlayShowed;
     }
 
     void onFloorGenerated(int numOfGeneratedFloors)

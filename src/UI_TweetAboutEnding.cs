@@ -24,12 +24,12 @@ public class UI_TweetAboutEnding : MonoBehaviour
 
     void onTwitterButtonPressed()
     {
-        
+        Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(header.text));
     }
 
     void onFacebookButtonPressed()
     {
-
+        Application.OpenURL("https://www.facebook.com/sharer/sharer.php?quote=" + System.Uri.EscapeDataString(header.text));
     }
 
     void onMainMenuBtnPressed()

@@ -1,0 +1,6 @@
+/// <summary>
+/// The hero's walking.
+/// </summary>
+public class Pathfinder {
+	public bool isMoving = false;
+}

@@ -1,0 +1,47 @@
+using System.Collections;
+using UnityEngine;
+using static MainMenuScene;
+
+/// <summary>
+/// A room of the house scene: the hero, the "UI" root and its damage-text prefab, and one enemy with
+/// its animation and shadow, touch zones, effects, sounds, drop generator and room object.
+/// </summary>
+static class EnemyScene {
+	public static BaseEnemy build(string enemyName, string roomName = "room_1_left") {
+		add(null, "hero").AddComponent<Character>();
+		add(null, "UI");
+		GameObject damageText = add(null, "damage_text");
+		text(damageText, "text");
+		Resources.register("UI/attack/damage_text", damageText);
+
+		GameObject room = add(null, roomName, false);
+		GameObject enemyObj = add(add(room, "objects"), enemyName);
+		enemyObj.AddComponent<BoxCollider>();
+		enemyObj.AddComponent<EventSounds>();
+		enemyObj.AddComponent<RoomObject>().iconName = "skeleton";
+		DropGeneragor drop = enemyObj.AddComponent<DropGeneragor>();
+		drop.drops = new string[] { "bone" };
+		drop.chances = new float[] { 1f };
+		add(add(enemyObj, "effects"), "blood_in_fight_1", false);
+		enemyObj.transform.FindChild("effects").gameObject.AddComponent<CharacterEffectsManager>();
+		add(enemyObj, "touchzone_attack").AddComponent<BoxCollider>().size = new Vector3(40, 90, 1);
+		add(enemyObj, "touchzone_dead").AddComponent<BoxCollider>().size = new Vector3(90, 20, 1);
+
+		BaseSkeletonAnimation animation = animated(enemyObj, "animation", false);
+		animation.connectedAnimation = animated(enemyObj, "shadow", true);
+		enemyObj.AddComponent<EnemyAnimsAssistant>().mainAnimation = animation;
+		BaseEnemy enemy = enemyObj.AddComponent<BaseEnemy>();
+		room.SetActive(true);
+		return enemy;
+	}
+
+	static BaseSkeletonAnimation animated(GameObject parent, string objectName, bool isActive) {
+		GameObject animationObj = add(parent, objectName, isActive);
+		animationObj.AddComponent<SkeletonAnimation>().skins = new string[] { "skin_1", "skin_2" };
+		return animationObj.AddComponent<BaseSkeletonAnimation>();
+	}
+
+	public static DbObject row(string state) {
+		return new DbObject(new Hashtable { { "state", state } });
+	}
+}
