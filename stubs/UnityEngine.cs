@@ -216,6 +216,8 @@ namespace UnityEngine {
 		public static void addScene(string sceneName, Action build) { scenes[sceneName] = build; }
 
 		public static void frame() {
+			// Coroutines started during this frame take their next step in the next one.
+			Call[] stepping = routines.ToArray();
 			foreach (Behaviour b in behaviours())
 				if (!b.started && live(b)) {
 					b.started = true;
@@ -224,7 +226,7 @@ namespace UnityEngine {
 			foreach (Behaviour b in behaviours()) if (b.started && live(b)) send(b, "Update");
 			foreach (Behaviour b in behaviours()) if (live(b)) send(b, "OnDrawGizmos");
 			foreach (Call c in timers.ToArray()) if (c.at <= Time.time && timers.Remove(c)) send(c.owner, c.name);
-			foreach (Call c in routines.ToArray()) if (routines.Contains(c) && !c.body.MoveNext()) routines.Remove(c);
+			foreach (Call c in stepping) if (routines.Contains(c) && !c.body.MoveNext()) routines.Remove(c);
 			while (destroyQueue.Count > 0) {
 				Object o = destroyQueue[0];
 				destroyQueue.RemoveAt(0);
