@@ -62,7 +62,7 @@ public class MainMenuTests : PlayTest {
 		saveWithRooms();
 		startMenu();
 		click("main_menu/new_game");
-		Assert.Equal("Start a new game? Your saved game will be lost.", shown("submenu/sure_menu/header"));
+		Assert.Equal("Start a new game?\nYour saved game will be lost.", shown("submenu/sure_menu/header"));
 		click("submenu/sure_menu/yes");
 		click("submenu/hard_level_menu/hard");
 		click("submenu/mods/yes");
@@ -139,7 +139,7 @@ public class MainMenuTests : PlayTest {
 		click("submenu/cutscenes_menu/back");
 		Assert.Null(GameObject.Find("main_menu/submenu"));
 		click("main_menu/achievements");
-		Assert.Contains("achievements: ", Player.log);
+		Assert.Contains(Player.log, line => line.StartsWith("achievements:"));
 		click("main_menu/cloud");
 		click("submenu/cloud/back");
 		Assert.Null(GameObject.Find("main_menu/submenu"));

@@ -25,6 +25,7 @@ public abstract class PlayTest : IDisposable {
 	/// <summary>A new start of the player on the device of that name.</summary>
 	protected void device(string deviceName) {
 		Player.reset();
+		Application.platform = RuntimePlatform.WindowsPlayer;
 		Application.persistentDataPath = Path.Combine(folder, deviceName);
 	}
 
