@@ -32,6 +32,8 @@ public class MainMenuTests : PlayTest {
 		Application.LoadLevel(MainMenuScene.sceneName);
 		frames(3);
 		Assert.Single(Player.log.FindAll(line => line == "analytics started"));
+		click("main_menu/credits");
+		Assert.Contains("load level Credits", Player.log);
 	}
 
 	[Fact]
@@ -150,13 +152,6 @@ public class MainMenuTests : PlayTest {
 		Assert.Contains("load level load_cutscenes_showcase_scene", Player.log);
 		frames();
 		Assert.Null(GameObject.Find("main_menu"));
-	}
-
-	[Fact]
-	public void creditsLoadsItsScene() {
-		startMenu();
-		click("main_menu/credits");
-		Assert.Contains("load level Credits", Player.log);
 	}
 
 	[Fact]
