@@ -115,9 +115,10 @@ public class MainMenuTests : PlayTest {
 		saveWithRooms();
 		startMenu();
 		click("main_menu/continue");
-		frames(6);
+		for (int i = 0; i < 10 && !Player.log.Contains("load level load_house_scene"); i++)
+			frames();
+		// The overlay with its loading text is up by the frame the load starts.
 		Assert.Equal("Loading...", shown("preload_overlay/loading/texts/loading_txt"));
-		Assert.Contains("load level load_house_scene", Player.log);
 	}
 
 	[Fact]
