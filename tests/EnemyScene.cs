@@ -4,10 +4,11 @@ using static MainMenuScene;
 
 /// <summary>
 /// A room of the house scene: the hero, the "UI" root and its damage-text prefab, and one enemy with
-/// its animation and shadow, touch zones, effects, sounds, drop generator and room object.
+/// its animation and shadow, touch zones, effects, sounds, drop generator and room object, set up
+/// from a saved row in that state.
 /// </summary>
 static class EnemyScene {
-	public static BaseEnemy build(string enemyName, string roomName = "room_1_left") {
+	public static BaseEnemy build(string enemyName, string state, string roomName = "room_1_left") {
 		add(null, "hero").AddComponent<Character>();
 		add(null, "UI");
 		GameObject damageText = add(null, "damage_text");
@@ -32,6 +33,7 @@ static class EnemyScene {
 		enemyObj.AddComponent<EnemyAnimsAssistant>().mainAnimation = animation;
 		BaseEnemy enemy = enemyObj.AddComponent<BaseEnemy>();
 		room.SetActive(true);
+		enemy.configurate(new DbObject(new Hashtable { { "state", state } }), true);
 		return enemy;
 	}
 
@@ -39,9 +41,5 @@ static class EnemyScene {
 		GameObject animationObj = add(parent, objectName, isActive);
 		animationObj.AddComponent<SkeletonAnimation>().skins = new string[] { "skin_1", "skin_2" };
 		return animationObj.AddComponent<BaseSkeletonAnimation>();
-	}
-
-	public static DbObject row(string state) {
-		return new DbObject(new Hashtable { { "state", state } });
 	}
 }

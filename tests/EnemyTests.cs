@@ -5,8 +5,7 @@ using Xunit;
 public class EnemyTests : PlayTest {
 	/// <summary>An enemy set up, woken and ready to fight a hero ready to attack.</summary>
 	BaseEnemy awake(string enemyName) {
-		BaseEnemy enemy = EnemyScene.build(enemyName);
-		enemy.configurate(EnemyScene.row("live"), true);
+		BaseEnemy enemy = EnemyScene.build(enemyName, "live");
 		enemy.sleep(false);
 		Character.getInstance().IsReadyForAttack = true;
 		listen("showZonesAttackUI", "EnemyAttackMoment", "enemyAttackIterationIsOver", "EnemyGetDamageIsEnded", "EnemyDeathInFight");
@@ -19,8 +18,7 @@ public class EnemyTests : PlayTest {
 	[Fact]
 	public void setUpTakesTheStatsFromTheEnemyDataScaledByDifficultyAndFallsAsleep() {
 		SavesManager.getI.currentDifficultyKoeff = 1.5f;
-		BaseEnemy enemy = EnemyScene.build("enemy_1");
-		enemy.configurate(EnemyScene.row("live"), true);
+		BaseEnemy enemy = EnemyScene.build("enemy_1", "live");
 
 		// 25 * 1.5 = 37.5, rounded half to even.
 		Assert.Equal(38, enemy.baseHealth);
@@ -43,27 +41,23 @@ public class EnemyTests : PlayTest {
 	[Fact]
 	public void difficultyRoundsHalfToEven() {
 		SavesManager.getI.currentDifficultyKoeff = 0.5f;
-		BaseEnemy enemy = EnemyScene.build("enemy_1");
-		enemy.configurate(EnemyScene.row("live"), true);
+		BaseEnemy enemy = EnemyScene.build("enemy_1", "live");
 		Assert.Equal(12, enemy.baseHealth);
 	}
 
 	[Fact]
 	public void zoneTwoDecidesWhetherTheOtherZonesCount() {
-		BaseEnemy enemy = EnemyScene.build("enemy_3");
-		enemy.configurate(EnemyScene.row("live"), true);
+		BaseEnemy enemy = EnemyScene.build("enemy_3", "live");
 		Assert.Equal(new float[] { 100 }, enemy.zonesPercents);
 		Assert.Equal(new float[] { 1 }, enemy.zonesDamageMods);
 		device("b");
-		enemy = EnemyScene.build("enemy_2");
-		enemy.configurate(EnemyScene.row("live"), true);
+		enemy = EnemyScene.build("enemy_2", "live");
 		Assert.Equal(new float[] { 70, 30 }, enemy.zonesPercents);
 	}
 
 	[Fact]
 	public void deadStatesGetTheirClickZonesAndIcon() {
-		BaseEnemy enemy = EnemyScene.build("enemy_1", "room_2");
-		enemy.configurate(EnemyScene.row("dead_not_used"), true);
+		BaseEnemy enemy = EnemyScene.build("enemy_1", "dead_not_used", "room_2");
 		Assert.True(enemy.isDead);
 		Assert.True(enemy.isActive);
 		Assert.Equal(new Vector3(90, 20, 1), enemy.GetComponent<BoxCollider>().size);
@@ -73,8 +67,7 @@ public class EnemyTests : PlayTest {
 		Assert.Null(GameObject.Find("enemy_1/shadow"));
 
 		device("b");
-		enemy = EnemyScene.build("enemy_1");
-		enemy.configurate(EnemyScene.row("dead"), true);
+		enemy = EnemyScene.build("enemy_1", "dead");
 		Assert.False(enemy.isActive);
 		Assert.False(enemy.GetComponent<BoxCollider>().enabled);
 		Assert.Equal("dead", find<SkeletonAnimation>("enemy_1/animation").AnimationName);
@@ -151,8 +144,7 @@ public class EnemyTests : PlayTest {
 
 	[Fact]
 	public void wakingGrowsTheShadowBackAndIdles() {
-		BaseEnemy enemy = EnemyScene.build("enemy_1");
-		enemy.configurate(EnemyScene.row("live"), true);
+		BaseEnemy enemy = EnemyScene.build("enemy_1", "live");
 		enemy.sleep(false);
 		Assert.True(GameObject.Find("enemy_1/shadow").activeSelf);
 		Assert.Equal("idle", find<SkeletonAnimation>("enemy_1/animation").AnimationName);
