@@ -413,8 +413,16 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static string file { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
+		static string loadedFile;
+		static Dictionary<string, string> prefs;
+
+		// Read once per device folder, as Unity keeps them in memory; every set writes the file.
 		static Dictionary<string, string> read() {
-			return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
+			if (loadedFile != file) {
+				loadedFile = file;
+				prefs = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
+			}
+			return prefs;
 		}
 
 		public static string GetString(string key, string defaultValue = "") {
@@ -423,8 +431,7 @@ namespace UnityEngine {
 		}
 
 		public static void SetString(string key, string value) {
-			Dictionary<string, string> prefs = read();
-			prefs[key] = value;
+			read()[key] = value;
 			File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
 		}
 
