@@ -23,9 +23,7 @@ public class CloudTests : PlayTest {
 	/// <summary>The device starts again, with the menu's first frames.</summary>
 	void restart(string deviceName, int frameCount = 3) {
 		device(deviceName);
-		Player.addScene(MainMenuScene.sceneName, MainMenuScene.build);
-		MainMenuScene.build();
-		frames(frameCount);
+		MainMenuTests.startMenu(frameCount);
 	}
 
 	[Fact]

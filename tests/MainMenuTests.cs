@@ -4,10 +4,10 @@ using UnityEngine;
 using Xunit;
 
 public class MainMenuTests : PlayTest {
-	public static void startMenu() {
+	public static void startMenu(int frameCount = 3) {
 		Player.addScene(MainMenuScene.sceneName, MainMenuScene.build);
 		MainMenuScene.build();
-		frames(3);
+		frames(frameCount);
 	}
 
 	/// <summary>A saved game of the shipped version or another, holding a room.</summary>
