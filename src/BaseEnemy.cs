@@ -229,7 +229,7 @@ public class BaseEnemy : BaseInteractiveComponent {
 	}
 	
 	private void checkIcon() {
-		if (isDead) {
+		if (isDead && !GetComponent<RoomObject>().iconName.EndsWith("_dead")) {
 			GetComponent<RoomObject>().iconName = GetComponent<RoomObject>().iconName + "_dead";
 		}
 	}
@@ -556,7 +556,8 @@ public class BaseEnemy : BaseInteractiveComponent {
             
 			// Sleeping leaves the shadow at 0.75 so shadowToBig can grow it back when the enemy
 			// wakes.
-			animationGraphix.connectedAnimation.transform.localScale = new Vector3(0.75f,  0.75f,  0.75f);
+			if (animationGraphix.connectedAnimation != null)
+				animationGraphix.connectedAnimation.transform.localScale = new Vector3(0.75f,  0.75f,  0.75f);
 			if (animationGraphix.connectedAnimation != null && animationGraphix.connectedAnimation.gameObject.activeInHierarchy) {
 				animationGraphix.connectedAnimation.getSkeletonAnimation().enabled = false;
 				

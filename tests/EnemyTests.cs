@@ -61,7 +61,8 @@ public class EnemyTests : PlayTest {
 		Assert.True(enemy.isDead);
 		Assert.True(enemy.isActive);
 		Assert.Equal(new Vector3(90, 20, 1), enemy.GetComponent<BoxCollider>().size);
-		Assert.StartsWith("skeleton_dead", enemy.GetComponent<RoomObject>().iconName);
+		enemy.configurate(enemy.dbObj, true);
+		Assert.Equal("skeleton_dead", enemy.GetComponent<RoomObject>().iconName);
 		Assert.Equal(new Vector3(1, 1, 1), enemy.transform.localScale);
 		frames();
 		Assert.Null(GameObject.Find("enemy_1/shadow"));
