@@ -21,9 +21,7 @@ public class AchievementsManager {
 			if (achievement.getDataValue("id") == achievementId)
 				return;
 		}
-		XmlElement row = DbManager.instance.storage.CreateElement("row");
-		row.SetAttribute("id", achievementId);
-		DbManager.instance.storage.DocumentElement["achievements"].AppendChild(row);
+		DbManager.instance.addRow("achievements").SetAttribute("id", achievementId);
 		DbManager.instance.flush(true);
 		if (isAuthenticated)
 			Social.ReportProgress(achievementId, 100.0, delegate (bool success) { });

@@ -46,6 +46,11 @@ public class DbManager : MonoBehaviour {
 		return rows;
 	}
 
+	/// <summary>An empty row appended to the table.</summary>
+	public XmlElement addRow(string table) {
+		return (XmlElement)storage.DocumentElement[table].AppendChild(storage.CreateElement("row"));
+	}
+
 	public void flush(bool toDisk) {
 		// The file holds exactly OuterXml, the text that cloud saves carry.
 		if (toDisk)

@@ -1,4 +1,3 @@
-using System.Xml;
 using UnityEngine;
 
 /// <summary>
@@ -23,8 +22,6 @@ public class DropGeneragor : MonoBehaviour {
 	}
 
 	private void addToInventory(string item) {
-		XmlElement row = DbManager.instance.storage.CreateElement("row");
-		row.SetAttribute("item", item);
-		DbManager.instance.storage.DocumentElement["inventory"].AppendChild(row);
+		DbManager.instance.addRow("inventory").SetAttribute("item", item);
 	}
 }

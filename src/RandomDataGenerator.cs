@@ -30,14 +30,12 @@ public class RandomDataGenerator : MonoBehaviour {
 	}
 
 	private IEnumerator generate() {
-		XmlElement rooms = DbManager.instance.storage.DocumentElement["room_objects"];
 		for (int floor = 0; floor < floorsCount; floor++) {
 			yield return null;
-			XmlElement row = DbManager.instance.storage.CreateElement("row");
+			XmlElement row = DbManager.instance.addRow("room_objects");
 			row.SetAttribute("floor", floor.ToString());
 			row.SetAttribute("name", "enemy_" + Random.Range(1, 4));
 			row.SetAttribute("state", "live");
-			rooms.AppendChild(row);
 			if (onFloorGenerated_evnt != null)
 				onFloorGenerated_evnt((floor + 1) * 100 / floorsCount);
 		}
