@@ -107,9 +107,9 @@ public static class MainMenuScene {
 		prefs.closeButton = button(prefsObj, "close", "close");
 	}
 
-	static GloudSyncAgent buildCloudMenu(GameObject submenu) {
+	static CloudSyncAgent buildCloudMenu(GameObject submenu) {
 		GameObject cloudObj = add(submenu, "cloud", false);
-		GloudSyncAgent cloud = cloudObj.AddComponent<GloudSyncAgent>();
+		CloudSyncAgent cloud = cloudObj.AddComponent<CloudSyncAgent>();
 		cloud.backButton = button(cloudObj, "back", "back");
 		cloud.wheel = add(cloudObj, "wheel", false);
 		add(cloud.wheel, "wheel_out").AddComponent<tk2dSprite>().SetSprite("wheel_out");

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CloudButton : MonoBehaviour {
 
-	public GloudSyncAgent cloudMenu;
+	public CloudSyncAgent cloudMenu;
 	public tk2dSprite stateIcon;
 
 	private bool isOpenedByUser;

@@ -360,12 +360,12 @@ public class UI_PC_MainMenu : MonoBehaviour
     {
         submenu.transform.FindChild("cloud").gameObject.SetActive(true);
         submenu.gameObject.SetActive(true);
-        submenu.transform.FindChild("cloud").GetComponent<GloudSyncAgent>().onClose_evnt += closeCloudMenu;
+        submenu.transform.FindChild("cloud").GetComponent<CloudSyncAgent>().onClose_evnt += closeCloudMenu;
     }
 
-    void closeCloudMenu(GloudSyncAgent agent)
+    void closeCloudMenu(CloudSyncAgent agent)
     {
-        submenu.transform.FindChild("cloud").GetComponent<GloudSyncAgent>().onClose_evnt -= closeCloudMenu;
+        submenu.transform.FindChild("cloud").GetComponent<CloudSyncAgent>().onClose_evnt -= closeCloudMenu;
         submenu.transform.FindChild("cloud").gameObject.SetActive(false);
         submenu.gameObject.SetActive(false);
     }

@@ -4,7 +4,7 @@ using System;
 /// <summary>
 /// Holds the cloud-sync menu's windows and controls. CloudButton drives all of their behaviour.
 /// </summary>
-public class GloudSyncAgent : MonoBehaviour
+public class CloudSyncAgent : MonoBehaviour
 {
 	public tk2dUIItem backButton;
 	public GameObject syncWindow;
@@ -35,7 +35,7 @@ public class GloudSyncAgent : MonoBehaviour
 
 	public GameObject wheel;
 
-	public event Action<GloudSyncAgent> onClose_evnt;
+	public event Action<CloudSyncAgent> onClose_evnt;
 
 	/// <summary>
 	/// Tells whoever owns the menu to close it, passing this agent. Does nothing if no listener is
