@@ -33,7 +33,7 @@ public class BaseEnemy : BaseInteractiveComponent {
 
 	public bool toLockHeroAfterDeath = false;
 
-	protected DropGeneragor dropGenerator;
+	protected DropGenerator dropGenerator;
 	protected bool isCorrectedScaleX = false;
 
 	private bool isInitialized = false;
@@ -71,7 +71,7 @@ public class BaseEnemy : BaseInteractiveComponent {
 
 		animationGraphix.randomSkin();
 
-		dropGenerator = GetComponent<DropGeneragor>();
+		dropGenerator = GetComponent<DropGenerator>();
 
 		createHoverHighlights();
 		createClickZone();
@@ -289,7 +289,7 @@ public class BaseEnemy : BaseInteractiveComponent {
 	}
     
 	public virtual void getDrop() {
-		GetComponent<DropGeneragor>().getDrop("NOTHING");
+		GetComponent<DropGenerator>().getDrop("NOTHING");
 	}
 	
 	public virtual void attack(bool isNative = true) {

@@ -20,7 +20,7 @@ static class EnemyScene {
 		enemyObj.AddComponent<BoxCollider>();
 		enemyObj.AddComponent<EventSounds>();
 		enemyObj.AddComponent<RoomObject>().iconName = "skeleton";
-		DropGeneragor drop = enemyObj.AddComponent<DropGeneragor>();
+		DropGenerator drop = enemyObj.AddComponent<DropGenerator>();
 		drop.drops = new string[] { "bone" };
 		drop.chances = new float[] { 1f };
 		add(add(enemyObj, "effects"), "blood_in_fight_1", false);

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Puts loot into the saved game's inventory. drops and chances are parallel arrays; a chance goes
 /// from 0 to 1.
 /// </summary>
-public class DropGeneragor : MonoBehaviour {
+public class DropGenerator : MonoBehaviour {
 	public string[] drops = new string[0];
 	public float[] chances = new float[0];
 
