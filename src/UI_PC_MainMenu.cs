@@ -51,7 +51,7 @@ public class UI_PC_MainMenu : MonoBehaviour
     }
 	void Start () 
     {
-        AnaliticsManager.getInstance();
+        AnalyticsManager.getInstance();
         EnemiesManager.getI.currentGameplaySpeed = 1f;
 
         // Flushes the database before checkForContinue reads "room_objects".

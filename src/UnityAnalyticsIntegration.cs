@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class UnityAnaliticsIntegration : MonoBehaviour {
+public class UnityAnalyticsIntegration : MonoBehaviour {
 	/// <summary>
 	/// Starts the analytics SDK whenever this component's Start runs.
 	/// </summary>
