@@ -122,10 +122,10 @@ public class BaseEnemy : BaseInteractiveComponent {
             GetComponent<BoxCollider>().enabled = false;
             return;
         }
-        var cuurent_click_zone = GetComponent<BoxCollider>();
-        cuurent_click_zone.size = newClickZone_in.size;
-        cuurent_click_zone.center = newClickZone_in.center;
-        cuurent_click_zone.enabled = true;
+        var currentClickZone = GetComponent<BoxCollider>();
+        currentClickZone.size = newClickZone_in.size;
+        currentClickZone.center = newClickZone_in.center;
+        currentClickZone.enabled = true;
     }
     
 	
@@ -352,7 +352,7 @@ public class BaseEnemy : BaseInteractiveComponent {
 		NotificationCenter.getI.postNotification("enemyAttackIterationIsOver", this);
 		
         idle();
-        endAttackItaration();
+        endAttackIteration();
     }
 	
 	public virtual bool attacked(float damage_in) {
@@ -593,7 +593,7 @@ public class BaseEnemy : BaseInteractiveComponent {
 		
 	}
 	
-	public virtual void endAttackItaration() {
+	public virtual void endAttackIteration() {
     }
 
     private static Dictionary<string, int> enemiesHealthShortageRussianDeclensions = null;
