@@ -21,10 +21,10 @@ public class UI_PC_TalkingText : MonoBehaviour
 
     private void talk(Object object_in)
     {
-        Talker talker = (Talker)(object_in as Talker);
+        Talker talker = object_in as Talker;
 
         currentText = talker.currentText;
-        specialPosition = (object_in as Talker).specialPosition;
+        specialPosition = talker.specialPosition;
         // Character height at the moment of speaking, used as the reference for vertical drift
         // while a fixed position is shown.
         dy = Character.getInstance().transform.localPosition.y;
@@ -43,10 +43,10 @@ public class UI_PC_TalkingText : MonoBehaviour
 		CancelInvoke("hide");
 		StopAllCoroutines();
 		Invoke("hide", showTime);
-		StartCoroutine("dinamicTalking");
+		StartCoroutine("dynamicTalking");
     }
 	
-	IEnumerator dinamicTalking()
+	IEnumerator dynamicTalking()
 	{
 		// Reveals the text one character per yielded frame until the whole string is visible.
 		text.maxChars = 1;
