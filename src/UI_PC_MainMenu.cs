@@ -21,7 +21,7 @@ public class UI_PC_MainMenu : MonoBehaviour
 
     public GameObject crosspromoter;
 
-    AsyncOperation asyncl;
+    AsyncOperation asyncLoad;
     string sceneName;
     tk2dTextMesh loadingText;
 
@@ -37,9 +37,8 @@ public class UI_PC_MainMenu : MonoBehaviour
     {
         AchievementsManager.getI.authenticate();
         SavesManager.getI.checkDbVersion();
-        // CheckLang, the handler, differs from checkLang, which reapplies the saved language so
-        // the handler runs for the start-up state.
-        LanguageManager.Instance.OnChangeLanguage += CheckLang;
+        // checkLang reapplies the saved language, so the handler also runs for the start-up state.
+        LanguageManager.Instance.OnChangeLanguage += onLanguageChanged;
         checkLang();
         PerksManager.getI.dontAddNewPerks();
         AchievementsManager.getI.checkIfUserHasAchievementsInDB();
@@ -79,10 +78,10 @@ public class UI_PC_MainMenu : MonoBehaviour
         submenu.transform.FindChild("sure_menu").GetComponent<UI_PC_SureMenu>().onYes_evnt += onYesSureMenu;
     }
 
-    void CheckLang(LanguageManager thisLanguage)
+    void onLanguageChanged(LanguageManager languageManager)
     {
-        if (vk != null && thisLanguage!=null)
-            vk.gameObject.SetActive((thisLanguage.language == "ru"));
+        if (vk != null && languageManager!=null)
+            vk.gameObject.SetActive(languageManager.language == "ru");
     }
 
     void checkForContinue()
@@ -221,7 +220,7 @@ public class UI_PC_MainMenu : MonoBehaviour
         hideAllButtons();
         isNewGame = true;
         SavesManager.getI.beginNewGame();
-        UI_PreloadOverlay overlay = UI_PreloadOverlay.add("loading");
+        UI_PreloadOverlay overlay = UI_PreloadOverlay.add(UI_PreloadOverlayTypes.LOADING);
         // A new game waits only for the black overlay, then jumps to the opening cutscene.
         overlay.onBlackShowed_evnt += overlayBlackShowed;
     }
@@ -229,7 +228,7 @@ public class UI_PC_MainMenu : MonoBehaviour
     void onContinueButtonClicked()
     {
         isNewGame = false;
-        UI_PreloadOverlay overlay = UI_PreloadOverlay.add("loading");
+        UI_PreloadOverlay overlay = UI_PreloadOverlay.add(UI_PreloadOverlayTypes.LOADING);
         // Continue waits for the full overlay so the loading text exists before scene loading
         // starts.
         overlay.onShowed_evnt += overlayShowed;
@@ -323,10 +322,10 @@ public class UI_PC_MainMenu : MonoBehaviour
 
     IEnumerator loadScene()
     {
-        asyncl = Application.LoadLevelAsync(sceneName);
+        asyncLoad = Application.LoadLevelAsync(sceneName);
         // Lowest background priority for the scene load.
-        asyncl.priority = 0;
-        while (!asyncl.isDone)
+        asyncLoad.priority = 0;
+        while (!asyncLoad.isDone)
         {
             yield return Time.deltaTime;
         }
