@@ -13,28 +13,28 @@ public class CameraDebug : MonoBehaviour
 
 	void OnDrawGizmos()
 	{
-		// block3 is the corner opposite block0. For example, width 1024 and height 768 put it at
+		// corner3 is opposite corner0. For example, width 1024 and height 768 put it at
 		// position + (1024, 768, 0).
-		Vector3 block0 = this.transform.position;
-		Vector3 block1 = this.transform.position+new Vector3(0,resolutionHeight,0);
-		Vector3 block2 = this.transform.position+new Vector3(resolutionWidth,0,0);
-		Vector3 block3 = this.transform.position+new Vector3(resolutionWidth,resolutionHeight,0);
+		Vector3 corner0 = this.transform.position;
+		Vector3 corner1 = this.transform.position+new Vector3(0,resolutionHeight,0);
+		Vector3 corner2 = this.transform.position+new Vector3(resolutionWidth,0,0);
+		Vector3 corner3 = this.transform.position+new Vector3(resolutionWidth,resolutionHeight,0);
 		
-		Gizmos.DrawLine( block0, block1 );
-		Gizmos.DrawLine( block0, block2 );
+		Gizmos.DrawLine( corner0, corner1 );
+		Gizmos.DrawLine( corner0, corner2 );
 		
-		Gizmos.DrawLine( block1, block3 );
-		Gizmos.DrawLine( block3, block2 );
+		Gizmos.DrawLine( corner1, corner3 );
+		Gizmos.DrawLine( corner3, corner2 );
 		
-		Gizmos.DrawLine( block0, block0+depth );
-		Gizmos.DrawLine( block2, block2+depth );
-		Gizmos.DrawLine( block1, block1+depth );
-		Gizmos.DrawLine( block3, block3+depth );
+		Gizmos.DrawLine( corner0, corner0+depth );
+		Gizmos.DrawLine( corner2, corner2+depth );
+		Gizmos.DrawLine( corner1, corner1+depth );
+		Gizmos.DrawLine( corner3, corner3+depth );
 		
-		Gizmos.DrawLine( block0+depth, block1+depth );
-		Gizmos.DrawLine( block0+depth, block2+depth );
+		Gizmos.DrawLine( corner0+depth, corner1+depth );
+		Gizmos.DrawLine( corner0+depth, corner2+depth );
 		
-		Gizmos.DrawLine( block1+depth, block3+depth );
-		Gizmos.DrawLine( block3+depth, block2+depth );
+		Gizmos.DrawLine( corner1+depth, corner3+depth );
+		Gizmos.DrawLine( corner3+depth, corner2+depth );
 	}
 }
