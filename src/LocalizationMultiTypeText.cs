@@ -20,16 +20,16 @@ public class LocalizationMultiTypeText : MonoBehaviour
 	/// </summary>
 	private void refresh(LanguageManager lm)
 	{
-		bool toBreak = false;
+		bool isFontFound = false;
 		for(int i=0;i<fontNames.Length;i++) {
 			if(fontNames[i] == lm.language) {
 				textObject.font = fontsData[i];
 				textObject.Commit();
-				toBreak = true;
+				isFontFound = true;
 				break;
 			}
 		}
-		if(!toBreak) {
+		if(!isFontFound) {
 			textObject.font = fontsData[0];
 			textObject.Commit();
 		}

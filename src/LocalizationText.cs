@@ -28,7 +28,7 @@ public class LocalizationText : MonoBehaviour
 		textField.text = LanguageManager.Instance.GetTextValue (localizationKey).Replace ("\\n","\n");
 
 		if (this.isUppercase) textField.text = textField.text.ToUpper();
-				textField.Commit ();
+		textField.Commit ();
 	}
 	
 	private void OnDestroy()
