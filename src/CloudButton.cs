@@ -247,7 +247,7 @@ public class CloudButton : MonoBehaviour {
 				} else {
 					cloudMenu.wheel.transform.GetChild(0).gameObject.SetActive(true);
 					cloudMenu.wheel.transform.GetChild(1).gameObject.SetActive(true);
-					cloudMenu.wheel.transform.FindChild("wheel_in").transform.Rotate(0,0,-1);
+					cloudMenu.wheel.transform.FindChild("wheel_in").Rotate(0,0,-1);
 				}
 			}
 

@@ -25,7 +25,7 @@ public class MasterAudioExtension : MonoBehaviour
 		}
 
 		if (isMusicRefresh) {
-			float musicVolume = (SettingsManager.getI.musicLevel/100f);
+			float musicVolume = SettingsManager.getI.musicLevel/100f;
 			MasterAudio.SetGroupVolume("tracks", musicVolume);
 			MasterAudio.PlaylistMasterVolume = musicVolume;
 		}
